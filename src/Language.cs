@@ -1,0 +1,5 @@
+public enum Language
+{
+	english,
+	russian
+}
