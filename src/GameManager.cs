@@ -238,11 +238,11 @@ public class GameManager:MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Writes the field only, so Time.timeScale is left as it is.
+	/// Goes through Pause, so the game clock stops while paused.
 	/// </summary>
 	public void PauseGame(bool value)
 	{
-		pause = value;
+		Pause = value;
 
 	}
 

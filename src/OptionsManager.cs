@@ -86,7 +86,7 @@ public class OptionsManager : MonoBehaviour {
 			specialSens = 0.183112f;
 
 		// Indexes by list position, so currentGame must match the position of that game's set.
-		// ResetOptions adds them in the order cs_go, overwatch, battlefield4.
+		// ResetOptions adds them in the order cs_go, overwatch, battlefield4, paladins.
 		return sensitivitySets [currentGame].mouseSensitivity * specialSens;
 	}
 
@@ -174,18 +174,20 @@ public class OptionsManager : MonoBehaviour {
 		// Игра и чувствительность мыши
 		if (PlayerPrefs.HasKey ("saved_game_sens") && usePlayerPrefs) {
 			// With usePlayerPrefs false or no saved_game_sens key, defaults are used. The saved
-			// branch gives all three games the same saved_sensitivity.
+			// branch gives all four games the same saved_sensitivity.
 			currentGame = PlayerPrefs.GetInt ("saved_game_sens");
 			sensitivitySets = new List<SensitivitySet>();
 			sensitivitySets.Add(new SensitivitySet {game = Game.cs_go, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity")});
 			sensitivitySets.Add(new SensitivitySet {game = Game.overwatch, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity")});
 			sensitivitySets.Add(new SensitivitySet {game = Game.battlefield4, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity")});
+			sensitivitySets.Add(new SensitivitySet {game = Game.paladins, mouseSensitivity = PlayerPrefs.GetFloat("saved_sensitivity")});
 		} else {
 			currentGame = 0;
 			sensitivitySets = new List<SensitivitySet>();
 			sensitivitySets.Add(new SensitivitySet {game = Game.cs_go, mouseSensitivity = 3f});
 			sensitivitySets.Add(new SensitivitySet {game = Game.overwatch, mouseSensitivity = 3f});
 			sensitivitySets.Add(new SensitivitySet {game = Game.battlefield4, mouseSensitivity = 3f});
+			sensitivitySets.Add(new SensitivitySet {game = Game.paladins, mouseSensitivity = 3f});
 		}
 		// Прицелы
 		if (PlayerPrefs.HasKey ("saved_cross_type") && usePlayerPrefs) {

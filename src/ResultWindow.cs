@@ -55,6 +55,9 @@ public class ResultWindow : MonoBehaviour {
 		case GameMode.simple:
 			mode.text = "SIMPLE";
 			break;
+		case GameMode.sniper:
+			mode.text = "SNIPER";
+			break;
 		case GameMode.strafing:
 			mode.text = "STRAFING";
 			break;
@@ -65,10 +68,10 @@ public class ResultWindow : MonoBehaviour {
 		totalMisses.text = ((int)GameManager.getInstance.negativeScore).ToString ();
 
 		if (GameManager.getInstance.difficulty != 3) {
-			// Elapsed time is the start value minus the time left. The start is 181, or
-			// customParams[0] for difficulty 3. For example, 61 left after 40 shots gives 120 / 40
+			// Elapsed time is the start value minus the time left. The start is 180, or
+			// customParams[0] for difficulty 3. For example, 60 left after 40 shots gives 120 / 40
 			// = 3 SEC.
-			avgTimePerHit.text = Math.Round ((181 - GameManager.getInstance.timer) / GameManager.getInstance.totalShots, 2).ToString () + " SEC.";
+			avgTimePerHit.text = Math.Round ((180 - GameManager.getInstance.timer) / GameManager.getInstance.totalShots, 2).ToString () + " SEC.";
 		} else {
 			avgTimePerHit.text = Math.Round ((GameManager.getInstance.customParams [0] - GameManager.getInstance.timer) / GameManager.getInstance.totalShots, 2).ToString () + " SEC.";
 		}

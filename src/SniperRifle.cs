@@ -33,6 +33,9 @@ public class SniperRifle : MonoBehaviour {
 
 	// Выстрел
 	private void Fire () {
+		// Counts on from GameManager's totals, which every round starts from zero.
+		positiveScore = (int)GameManager.getInstance.positiveScore;
+		negativeScore = (int)GameManager.getInstance.negativeScore;
 		RaycastHit hit;
 		Ray ray = Camera.main.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2));
 		// Only the centre-screen ray within 1000 units counts. A ray that hits nothing or another
@@ -48,8 +51,7 @@ public class SniperRifle : MonoBehaviour {
 			}
 		}
 
-		// Overwrites GameManager's totals with this rifle's own counters. totalShots counts only
-		// Obstacle and Target hits.
+		// totalShots counts only Obstacle and Target hits.
 		GameManager.getInstance.positiveScore = positiveScore;
 		GameManager.getInstance.negativeScore = negativeScore;
 
