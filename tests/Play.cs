@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -37,4 +38,18 @@ public static class Play
 	}
 
 	public static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
+
+	public static T Get<T>(string name) { return Host.Find(name).GetComponent<T>(); }
+
+	public static GameManager Game { get { return GameManager.getInstance; } }
+
+	/// <summary>The active targets of the map.</summary>
+	public static GameObject[] Targets { get { return Engine.Objects.Where(g => g.tag == "Target" && g.activeInHierarchy).ToArray(); } }
+
+	/// <summary>Picks the mode, difficulty (Low, Medium, High, Custom) and map, loads it and counts down to the round.</summary>
+	public static void Round(int mode, string difficulty = "Medium", int map = 0)
+	{
+		Run("click ModeSelectWindow ShowGameMode " + mode, "click ModeSelectWindow Set" + difficulty + "Difficulty",
+			"click ModeSelectWindow SetMap " + map, "click ModeSelectWindow StartScene", "wait 0.1", "key R", "wait 3.1");
+	}
 }
