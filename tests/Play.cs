@@ -27,6 +27,7 @@ public static class Play
 		File.Delete(HighScores);
 		File.Delete(Application.dataPath + "/options.cfg");
 		Host.Launch();
+		UnityEngine.Random.InitState(1);
 	}
 
 	/// <summary>Runs the commands; returns what the last one shows.</summary>
