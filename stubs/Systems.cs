@@ -112,7 +112,7 @@ namespace UnityEngine
 
 	public enum KeyCode
 	{
-		None, Backspace, Tab, Return, Escape, Space,
+		None, Return, Escape, Space,
 		Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
 		A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
 	}
@@ -124,12 +124,10 @@ namespace UnityEngine
 		static bool[] mouse = new bool[3], mousePrev = new bool[3];
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
-		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !prev.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return !held.Contains(key) && prev.Contains(key); }
 		public static bool GetMouseButton(int button) { return mouse[button]; }
 		public static bool GetMouseButtonDown(int button) { return mouse[button] && !mousePrev[button]; }
-		public static bool GetMouseButtonUp(int button) { return !mouse[button] && mousePrev[button]; }
 		public static float GetAxis(string axisName) { float v; return axes.TryGetValue(axisName, out v) ? v : 0f; }
 		public static bool anyKey { get { return held.Count > 0 || mouse.Any(b => b); } }
 
@@ -152,7 +150,7 @@ namespace UnityEngine
 		public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
 	}
 
-	public enum CursorLockMode { None, Locked, Confined }
+	public enum CursorLockMode { None, Locked }
 
 	public static class Cursor
 	{
