@@ -96,7 +96,7 @@ public static class Scenes
 		GameObject root = Obj("GameManager", null);
 		GameManager gm = root.AddComponent<GameManager>();
 		gm.modeMaps = ModeMapsList();
-		gm.customParams = new float[0];
+		gm.customParams = new float[1];
 		Transform prefabs = Obj("Prefabs", root.transform, false).transform;
 		gm.destroyedTargetPrefab = Obj("DestroyEffect", prefabs);
 		gm.hittedTargetPrefab = Obj("HitEffect", prefabs);
@@ -111,7 +111,7 @@ public static class Scenes
 		Add<SaveLoadManager>("SaveLoadManager", root.transform);
 		gm.weaponsManager = Weapons(root.transform);
 		gm.gameUI = Hud(root.transform, crosshairs);
-		gm.resultWindow = Results(root.transform);
+		gm.resultWindow = Results(gm.gameUI.transform);
 		gm.optionsWindow = Options(root.transform, crosshairs);
 		gm.gameUI.options = gm.optionsWindow.gameObject;
 
@@ -276,7 +276,8 @@ public static class Scenes
 		w.dropdownOneSided = new Sprite("dropdown_one_sided");
 		w.customParUI = Enumerable.Range(0, 4).Select(i =>
 		{
-			Transform row = Obj("Param" + i, t).transform;
+			// Only the time limit row shows until a mode preset shows more.
+			Transform row = Obj("Param" + i, t, i == 0).transform;
 			return new CustomParamUI { parent = row.gameObject, caption = Label("Caption", row), slider = Slide("Slider", row, 0f, 1f), inputField = Field("Input", row) };
 		}).ToArray();
 		return w;

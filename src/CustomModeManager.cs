@@ -20,8 +20,8 @@ class CustomDifficultiesData
 }
 
 /// <summary>
-/// Singleton keeping the custom parameter values per mode. They are saved with JsonUtility beside
-/// options.dat and read back when it wakes.
+/// Singleton keeping the custom parameter values per mode. They are saved with JsonUtility in
+/// Application.dataPath, beside options.cfg, and read back when it wakes.
 /// </summary>
 public class CustomModeManager : MonoBehaviour
 {
@@ -61,9 +61,8 @@ public class CustomModeManager : MonoBehaviour
 
 	public void SaveCustomDifficulties()
 	{
-		Directory.CreateDirectory (Folder ());
 		CustomDifficultiesData data = new CustomDifficultiesData () { difficulties = difficulties };
-		File.WriteAllText (Folder () + "/custom_modes.dat", JsonUtility.ToJson (data));
+		File.WriteAllText (Application.dataPath + "/custom_modes.dat", JsonUtility.ToJson (data));
 	}
 
 	/// <summary>
@@ -71,22 +70,16 @@ public class CustomModeManager : MonoBehaviour
 	/// </summary>
 	void LoadCustomDifficulties()
 	{
-		if (!File.Exists (Folder () + "/custom_modes.dat"))
+		if (!File.Exists (Application.dataPath + "/custom_modes.dat"))
 			return;
 		try
 		{
-			CustomDifficultiesData data = JsonUtility.FromJson<CustomDifficultiesData> (File.ReadAllText (Folder () + "/custom_modes.dat"));
+			CustomDifficultiesData data = JsonUtility.FromJson<CustomDifficultiesData> (File.ReadAllText (Application.dataPath + "/custom_modes.dat"));
 			if (data != null && data.difficulties != null)
 				difficulties = data.difficulties;
 		}
 		catch (ArgumentException)
 		{
 		}
-	}
-
-	// The folder that holds options.dat.
-	string Folder()
-	{
-		return Environment.GetFolderPath (Environment.SpecialFolder.MyDocuments) + "/My Games/Aim Hero";
 	}
 }

@@ -142,6 +142,7 @@ public class OptionsWindow : MonoBehaviour {
 		RefreshResolution ();
 		RefreshMode ();
 		RefreshQuality ();
+		RefreshFOV ();
 
 		RefreshGamepadSection ();
 		RefreshFPSLimit ();

@@ -88,7 +88,7 @@ public class MenuTests
 		Play.Run("set Param3/Input fast", "click ModeSelectWindow SetParamInput 3");
 		Assert.Equal(0.2f, game.customParams[3]);
 		Assert.Equal(0.2f, Play.Get<Slider>("Param3/Slider").value);
-		Assert.True(File.Exists(Play.Saves + "/custom_modes.dat"));
+		Assert.True(File.Exists(Application.dataPath + "/custom_modes.dat"));
 
 		Host.Launch();
 		Play.Run("click ModeSelectWindow ShowGameMode 0", "click ModeSelectWindow SetCustomDifficulty");
@@ -141,6 +141,19 @@ public class MenuTests
 		Assert.Equal("BOX LONG", Play.Text("ModeSelectWindow/Map"));
 		Assert.Equal("CUSTOM", Play.Text("ModeSelectWindow/Difficulty"));
 		Assert.Equal("180 60 4.5", Rows());
+	}
+
+	[Fact]
+	public void TheSniperModeOpenedFirstShowsTheTimeLimitAloneAndPlaysItsCustomLength()
+	{
+		Play.Fresh();
+		Play.Run("click ModeSelectWindow ShowGameMode 6", "click ModeSelectWindow SetCustomDifficulty");
+		Assert.Equal("180", Rows());
+		Play.Run("set Param0/Input 40", "click ModeSelectWindow SetParamInput 0", "click ModeSelectWindow StartScene", "wait 0.1", "key R", "wait 42");
+		Assert.False(game.resultWindow.gameObject.activeSelf);
+		Play.Run("wait 1.2");
+		Assert.Equal("SNIPER", Play.Text("ResultWindow/Mode"));
+		Assert.Equal("CUSTOM", Play.Text("ResultWindow/Difficulty"));
 	}
 
 	[Fact]

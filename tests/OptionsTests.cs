@@ -94,6 +94,18 @@ public class OptionsTests
 	}
 
 	[Fact]
+	public void TheVideoSectionCaptionsTheFovThatIsStored()
+	{
+		Play.Fresh();
+		Play.Run("click MainMenu ShowOptions");
+		Assert.Equal("60", Play.Text("Video/Fov"));
+		Play.Run("set FovSlider 90", "click OptionsWindow SaveOptions");
+		Host.Launch();
+		Play.Run("click MainMenu ShowOptions");
+		Assert.Equal("90", Play.Text("Video/Fov"));
+	}
+
+	[Fact]
 	public void SavedOptionsApplyAndComeBackOnTheNextLaunch()
 	{
 		Play.Fresh();

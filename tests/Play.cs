@@ -8,8 +8,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Starts each test from no saved files: options.dat and the custom values under a temporary HOME,
-/// highscores.dat and options.cfg removed.
+/// Starts each test from no saved files: options.dat under a temporary HOME; highscores.dat,
+/// options.cfg and custom_modes.dat removed.
 /// </summary>
 public static class Play
 {
@@ -17,15 +17,22 @@ public static class Play
 
 	static Play() { Environment.SetEnvironmentVariable("HOME", home); }
 
-	public static string Saves { get { return Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/My Games/Aim Hero"; } }
-	public const string HighScores = "/My Games/Aim Hero/highscores.dat";
+	static readonly string shared = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "/My Games";
+
+	/// <summary>The folder that the game made for options.dat.</summary>
+	public static string Saves { get { return Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "/My Games").Single(); } }
+
+	/// <summary>highscores.dat, in the folder of the same name under the shared documents.</summary>
+	public static string HighScores { get { return shared + "/" + Path.GetFileName(Saves) + "/highscores.dat"; } }
 
 	public static void Fresh()
 	{
 		if (Directory.Exists(home)) Directory.Delete(home, true);
 		Directory.CreateDirectory(home + "/Documents");
-		File.Delete(HighScores);
+		if (Directory.Exists(shared))
+			foreach (string scores in Directory.GetFiles(shared, "highscores.dat", SearchOption.AllDirectories)) File.Delete(scores);
 		File.Delete(Application.dataPath + "/options.cfg");
+		File.Delete(Application.dataPath + "/custom_modes.dat");
 		Host.Launch();
 		UnityEngine.Random.InitState(1);
 	}

@@ -78,6 +78,17 @@ public class ResultTests
 	}
 
 	[Fact]
+	public void BackToTheMenuFromTheResultsLeavesOnlyTheModeWindow()
+	{
+		Play.Fresh();
+		Play.Round(1);
+		Play.Run("wait 181");
+		Assert.Equal("FAST AIM", Result("Mode"));
+		Play.Run("click GameManager ToMainMenu", "wait 0.1");
+		Assert.All(Host.Show().Split('\n'), line => Assert.StartsWith("ModeSelectWindow/", line));
+	}
+
+	[Fact]
 	public void ASniperRoundNamesItsMode()
 	{
 		Play.Fresh();
