@@ -59,7 +59,7 @@ public class ClassicTrainingMode : MonoBehaviour, IMode {
 		print("asdasd");
 		modeStarted = false;
 
-		for (int i = 0; i < activeTargetsCount; i++) {
+		for (int i = 0; i < activeTargets.Count; i++) {
 			activeTargets[i].gameObject.SetActive(false);
 		}
 	}

@@ -68,6 +68,10 @@ public class LightningGun : MonoBehaviour
 		else if (GamepadInput.getInstance.FireButtonPressed() && OptionsManager.getInstnce.gamepadActive)
 		{
 			Beam ();
+			if (OptionsManager.getInstnce.lightningGunSound)
+			{
+				sound.volume = OptionsManager.getInstnce.soundVolume;
+			}
 		}
 		else
 		{             

@@ -83,9 +83,9 @@ public class ModeSelectWindow : MonoBehaviour, IPointerDownHandler
 		case GameMode.simple:
 			SimplePreset();
 			break;
-		// Sniper applies no preset, so the visible rows, their ranges and customParams stay as the
-		// previous call left them.
+		// Sniper has only the time limit row.
 		case GameMode.sniper:
+			ActivateParams(1);
 			break;
 		case GameMode.strafing:
 			StrafePreset();

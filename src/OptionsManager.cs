@@ -307,6 +307,7 @@ public class OptionsManager : MonoBehaviour {
 		data.mouseInversionY = mouseInversionY;
 		data.fpsLimit = fpsLimit;
 		data.wallsColor = wallsColor;
+		data.floorColor = floorColor;
 		data.linesColor = linesColor;
 		data.targetsColor = targetColor;
 		data.targets2Color = targetColor2;
@@ -337,7 +338,12 @@ public class OptionsManager : MonoBehaviour {
 			bf.Binder = new OptionsBinder ();
 			FileStream file = File.Open (System.Environment.GetFolderPath (System.Environment.SpecialFolder.MyDocuments) + "/My Games/Aim Hero/options.dat", FileMode.Open);
 
-			OptionsData data = (OptionsData)bf.Deserialize (file);
+			OptionsData data;
+			try {
+				data = (OptionsData)bf.Deserialize (file);
+			} finally {
+				file.Close ();
+			}
 			sensitivitySets = data.sensitivitySets;
 			currentGame = data.currentGame;
 			crosshair = data.crosshair;
@@ -369,6 +375,10 @@ public class OptionsManager : MonoBehaviour {
 				wallsColor = new ColorRGBA (1f, 1f, 1f, 1f);
 			else
 				wallsColor = data.wallsColor;
+			if (data.floorColor == null)
+				floorColor = new ColorRGBA (1f, 1f, 1f, 1f);
+			else
+				floorColor = data.floorColor;
 			if (data.linesColor == null)
 				linesColor = new ColorRGBA (0f, 0f, 1f, 1f);
 			else
@@ -391,8 +401,6 @@ public class OptionsManager : MonoBehaviour {
 			if (Camera.main != null) {
 				Camera.main.fieldOfView = fov;
 			}
-
-			file.Close ();
 
 			QualitySettings.SetQualityLevel (quality);
 			// vSyncCount 1 syncs to every vertical blank. 0 turns it off so that targetFrameRate

@@ -104,7 +104,6 @@ public class OptionsWindow : MonoBehaviour {
 		SetCrosshair (OptionsManager.getInstnce.crosshair);
 		crosshairScaleSlider.value = OptionsManager.getInstnce.crosshairScale;
 		aspectSlider.value = OptionsManager.getInstnce.aspectRatio;
-		resolutionSlider.value = OptionsManager.getInstnce.resolutionIndex;
 		weaponToggle.isOn = OptionsManager.getInstnce.weaponVisibility;
 		destroyEffectToggle.isOn = OptionsManager.getInstnce.showDestroyEffect;
 		crosshairColorImage.color = new Color (OptionsManager.getInstnce.crosshairColor.r, OptionsManager.getInstnce.crosshairColor.g, OptionsManager.getInstnce.crosshairColor.b, OptionsManager.getInstnce.crosshairColor.a);
@@ -137,8 +136,9 @@ public class OptionsWindow : MonoBehaviour {
 		RefreshCrosshairPreview ();
 
 		// RefreshAspect sets the resolution slider's maximum to the last index of the chosen
-		// aspect's resolution set. It then calls RefreshResolution itself.
+		// aspect's resolution set, so the stored index is set after it.
 		RefreshAspect ();
+		resolutionSlider.value = OptionsManager.getInstnce.resolutionIndex;
 		RefreshResolution ();
 		RefreshMode ();
 		RefreshQuality ();
@@ -213,7 +213,8 @@ public class OptionsWindow : MonoBehaviour {
 
 	/// <summary>
 	/// Values 0 to 3 pick the label. Any other value leaves the label as it was but is still
-	/// stored. The game goes to OptionsManager at once, not on SaveOptions.
+	/// stored. The game goes to OptionsManager at once, not on SaveOptions, and the slider shows
+	/// the sensitivity stored for it.
 	/// </summary>
 	public void SetGame(int newValue) {
 		this.gameType = (Game)newValue;
@@ -235,6 +236,8 @@ public class OptionsWindow : MonoBehaviour {
 		}
 
 		OptionsManager.getInstnce.SetCurrentGame (newValue);
+		sensitivitySlider.value = OptionsManager.getInstnce.GetSensitivity (gameType);
+		RefreshSensitivity ();
 	}
 
 	public void SetCrosshair(int value) {

@@ -67,10 +67,11 @@ public class PentaKillMode : MonoBehaviour, IMode {
 			if (Input.GetMouseButtonDown(0) ||
 				(OptionsManager.getInstnce.gamepadActive && GamepadInput.getInstance.FireButtonDown())) {
 
-				// Each unpaused shot costs one. At zero, a new wave is queued after restartDelay
-				// and the gun is disabled until the next launch refills shots.
+				// Each unpaused shot costs one. At zero, a new wave is queued after restartDelay,
+				// unless one is already queued or launching, and the gun is disabled until the next
+				// launch refills shots.
 				shots--;
-				if (shots <= 0) {
+				if (shots <= 0 && !needToLaunch) {
 					launchTimer = Time.time + restartDelay;
 					needToLaunch = true;
 					targetsToLaunch = targets.ToList();

@@ -71,13 +71,13 @@ public class ResultWindow : MonoBehaviour {
 			// Elapsed time is the start value minus the time left. The start is 180, or
 			// customParams[0] for difficulty 3. For example, 60 left after 40 shots gives 120 / 40
 			// = 3 SEC.
-			avgTimePerHit.text = Math.Round ((180 - GameManager.getInstance.timer) / GameManager.getInstance.totalShots, 2).ToString () + " SEC.";
+			avgTimePerHit.text = Math.Round ((180 - GameManager.getInstance.timer) / Math.Max (GameManager.getInstance.totalShots, 1), 2).ToString () + " SEC.";
 		} else {
-			avgTimePerHit.text = Math.Round ((GameManager.getInstance.customParams [0] - GameManager.getInstance.timer) / GameManager.getInstance.totalShots, 2).ToString () + " SEC.";
+			avgTimePerHit.text = Math.Round ((GameManager.getInstance.customParams [0] - GameManager.getInstance.timer) / Math.Max (GameManager.getInstance.totalShots, 1), 2).ToString () + " SEC.";
 		}
 
 		// Hits over shots as a percentage. For example, 30 of 40 gives 75 %.
-		accuracy.text = Math.Round (GameManager.getInstance.positiveScore / GameManager.getInstance.totalShots * 100, 2).ToString () + " %";
+		accuracy.text = Math.Round (GameManager.getInstance.positiveScore / Math.Max (GameManager.getInstance.totalShots, 1) * 100, 2).ToString () + " %";
 
 		ModeMaps map = GameManager.getInstance.modeMaps.Find (t => t.mode == GameManager.getInstance.gameMode);
 

@@ -49,7 +49,7 @@ public class Target : MonoBehaviour
 	public void InitTarget()
 	{
 		// Must run before ActivateRandom, since curve values are offsets from this position.
-		basePos = transform.position;
+		basePos = transform.localPosition;
 	}
 
 	/// <summary>

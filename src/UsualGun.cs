@@ -23,7 +23,7 @@ public class UsualGun : MonoBehaviour {
 
 		if(!val)
 		weaponRenderer.material = reloading;
-		else if (Time.time < fireTimer)
+		else if (Time.time >= fireTimer)
 		weaponRenderer.material = readyToFire;
 	}
 	

@@ -30,7 +30,7 @@ public class MenuTests
 			{ GameMode.classic, "PLAYER DISTANCE MAX TARGET SIZE SCALING TIME" }, { GameMode.fast_aim, "PLAYER DISTANCE TARGETS SIZE RATE" },
 			{ GameMode.lightning_gun, "X SPEED Y SPEED" }, { GameMode.penta, "TARGET SIZE TARGET SPEED" },
 			{ GameMode.reflex, "PLAYER DISTANCE TARGET SIZE TARGET DELAY" }, { GameMode.simple, "TARGETS SPEED TARGET SIZE" },
-			{ GameMode.sniper, "TARGETS SPEED TARGET SIZE" }, { GameMode.strafing, "TARGET SPEED TARGET SIZE" },
+			{ GameMode.sniper, "" }, { GameMode.strafing, "TARGET SPEED TARGET SIZE" },
 		};
 		foreach (ModeMaps maps in game.modeMaps)
 		{
@@ -40,7 +40,7 @@ public class MenuTests
 			Assert.Equal(maps.menu_names[0], Play.Text("ModeSelectWindow/Map"));
 			Assert.Equal("MEDIUM", Play.Text("ModeSelectWindow/Difficulty"));
 			Assert.Equal("TIME LIMIT", Play.Text("Param0/Caption"));
-			Assert.StartsWith("180 ", Rows());
+			Assert.Equal("180", Rows().Split(' ')[0]);
 			Assert.Equal(captions[maps.mode], string.Join(" ", Enumerable.Range(1, game.customParams.Length - 1).Select(i => Play.Text("Param" + i + "/Caption"))));
 			Assert.False(string.IsNullOrEmpty(Play.Text("ModeSelectWindow/Description")));
 			Assert.Equal(maps.mode + "_preview", Play.Get<Image>("ModeSelectWindow/Preview").sprite.name);

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using XInputDotNetPure;
 using Xunit;
 
 public class OptionsTests
@@ -36,12 +37,14 @@ public class OptionsTests
 			Play.Run("click OptionsWindow Show" + section);
 			Assert.Equal(new[] { objects[System.Array.IndexOf(sections, section)] }, objects.Where(o => Host.Find("OptionsWindow/" + o).activeSelf));
 		}
+		Play.Run("set SensitivityInput 5", "click OptionsWindow SetSensitivity", "click OptionsWindow SaveOptions");
 		string[] games = { "CS:GO", "Overwatch", "Battlefield 4", "Paladins" };
 		for (int game = 3; game >= 0; game--)
 		{
 			Play.Run("click OptionsWindow SetGame " + game);
 			Assert.Equal(games[game], Play.Text("Sensitivity/Game"));
 			Assert.Equal(game, options.currentGame);
+			Assert.Equal(game == 0 ? "5" : "3", Play.Text("SensitivityInput/Text"));
 		}
 	}
 
@@ -91,6 +94,10 @@ public class OptionsTests
 		}
 		Assert.Equal(10, Value("ResolutionSlider"));
 		Assert.Equal("16 : 10", Play.Text("Video/Aspect"));
+		// The stored 4:3 resolution comes back although 16:9, with fewer resolutions, was shown last.
+		Play.Run("set AspectSlider 0", "click OptionsWindow RefreshAspect", "set ResolutionSlider 11", "click OptionsWindow SaveOptions",
+			"set AspectSlider 1", "click OptionsWindow RefreshAspect", "close OptionsWindow", "click MainMenu ShowOptions");
+		Assert.Equal("2048 x 1536", Play.Text("Video/Resolution"));
 	}
 
 	[Fact]
@@ -124,6 +131,7 @@ public class OptionsTests
 		Assert.All(WeaponsManager.getInstance.GetComponentsInChildren<MeshRenderer>(true), r => Assert.False(r.enabled));
 
 		Host.Launch();
+		Assert.NotNull(options.floorColor);
 		Assert.Equal(90, options.fov);
 		Assert.Equal(0, options.quality);
 		Assert.Equal(144, options.fpsLimit);
@@ -248,6 +256,13 @@ public class OptionsTests
 		for (int press = 0; press < 8; press++)
 			Play.Run("pad RT");
 		Assert.True(game.positiveScore >= 1);
+		GamePadState pad = GamePad.GetState(PlayerIndex.One);
+		pad.Triggers.Right = 1;
+		GamePad.SetState(PlayerIndex.One, pad);
+		Play.Run("wait 0.05");
+		Assert.Equal(options.soundVolume, Play.Get<AudioSource>("LightningGun").volume);
+		pad.Triggers.Right = 0;
+		GamePad.SetState(PlayerIndex.One, pad);
 
 		Play.Run("click GameManager ToMainMenu", "wait 0.1");
 		Play.Round(3);

@@ -71,7 +71,8 @@ public class RoundTests
 		for (int shot = 2; shot < 7; shot++)
 			Play.Run("mouse 0");
 		Assert.False(gun.enabled);
-		Play.Run("wait 1.5");
+		// Clicks with no shots left don't put the next wave off.
+		Play.Run("wait 0.5", "mouse 0", "wait 0.5", "mouse 0", "wait 0.5");
 		Assert.True(gun.enabled);
 	}
 
