@@ -95,10 +95,9 @@ public class OptionsWindow : MonoBehaviour {
 		gameType = (Game)OptionsManager.getInstnce.currentGame;
 		crosshair = OptionsManager.getInstnce.crosshair;
 
+		// Also shows the sensitivity stored for that game.
 		SetGame (OptionsManager.getInstnce.currentGame);
 
-		// Sensitivity is stored per game, so this reads the value for the game being shown.
-		sensitivitySlider.value = OptionsManager.getInstnce.GetSensitivity ((Game)OptionsManager.getInstnce.currentGame);
 		soundSlider.value = OptionsManager.getInstnce.soundVolume;
 		musicSlider.value = OptionsManager.getInstnce.musicVolume;
 		SetCrosshair (OptionsManager.getInstnce.crosshair);
