@@ -28,7 +28,7 @@ public class AudioControl : MonoBehaviour
 	{
 		music.clip = GetClip (name);
 		music.loop = true;
-		music.volume = OptionsManager.getInstnce.musicVolume;
+		music.volume = OptionsManager.getInstance.musicVolume;
 		music.Play ();
 	}
 
@@ -37,13 +37,13 @@ public class AudioControl : MonoBehaviour
 	/// </summary>
 	public void PlaySound(string name)
 	{
-		sound.PlayOneShot (GetClip (name), OptionsManager.getInstnce.soundVolume);
+		sound.PlayOneShot (GetClip (name), OptionsManager.getInstance.soundVolume);
 	}
 
 	void Update()
 	{
 		// The music follows the volume as the options change it.
-		music.volume = OptionsManager.getInstnce.musicVolume;
+		music.volume = OptionsManager.getInstance.musicVolume;
 	}
 
 	AudioClip GetClip(string name)

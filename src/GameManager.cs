@@ -155,7 +155,7 @@ public class GameManager:MonoBehaviour
 	
 	void Start()
 	{
-		OptionsManager.getInstnce.LoadCFG();
+		OptionsManager.getInstance.LoadCFG();
 		AudioControl.getInstance.PlayMusicTheme("Track");
 		gameUI.RefreshCrosshair();
 	}
@@ -253,7 +253,7 @@ public class GameManager:MonoBehaviour
 	
 	public void DestroyTarget(Transform target)
 	{
-		if (OptionsManager.getInstnce.showDestroyEffect)
+		if (OptionsManager.getInstance.showDestroyEffect)
 		{
 			GameObject obj = Instantiate (destroyedTargetPrefab, target.position, target.rotation)as GameObject;
 			Destroy (obj, 5);
@@ -264,7 +264,7 @@ public class GameManager:MonoBehaviour
 	public void HitTarget(Transform target)
 	{
 		
-		if (OptionsManager.getInstnce.showDestroyEffect)
+		if (OptionsManager.getInstance.showDestroyEffect)
 		{
 			GameObject obj = Instantiate (hittedTargetPrefab, target.position, target.rotation)as GameObject;
 			Destroy (obj, 5);

@@ -98,7 +98,7 @@ public class GameUI : MonoBehaviour
 		timer.text = "0";
         positiveScore.text = "0";
         negativeScore.text = "0";
-		if(!OptionsManager.getInstnce.gamepadActive)
+		if(!OptionsManager.getInstance.gamepadActive)
 			message.text = "PRESS R TO START";
 		else
 			message.text = "PRESS A BUTTON TO START";
@@ -134,16 +134,16 @@ public class GameUI : MonoBehaviour
 
 	public void RefreshCrosshair()
 	{
-		print (OptionsManager.getInstnce.crosshair);
+		print (OptionsManager.getInstance.crosshair);
 		// An out-of-range crosshair index falls back to sprite 0.
-		if (OptionsManager.getInstnce.crosshair >= crosshairSprites.Count || OptionsManager.getInstnce.crosshair < 0)
+		if (OptionsManager.getInstance.crosshair >= crosshairSprites.Count || OptionsManager.getInstance.crosshair < 0)
 			targeter.sprite = crosshairSprites [0];
 		else
-			targeter.sprite = crosshairSprites [OptionsManager.getInstnce.crosshair];
+			targeter.sprite = crosshairSprites [OptionsManager.getInstance.crosshair];
 
 		// Side length is Screen.height / (50 - 40 * crosshairScale); on a 1080-pixel screen, scale
 		// 0 gives 21.6 and scale 1 gives 108.
-		targeter.rectTransform.sizeDelta = new Vector2 (Screen.height / (50f - 40f * OptionsManager.getInstnce.crosshairScale), Screen.height / (50f - 40f * OptionsManager.getInstnce.crosshairScale));
+		targeter.rectTransform.sizeDelta = new Vector2 (Screen.height / (50f - 40f * OptionsManager.getInstance.crosshairScale), Screen.height / (50f - 40f * OptionsManager.getInstance.crosshairScale));
 	}
 //---------------------------------------------------Sniper
 	public void SniperScope()
@@ -154,17 +154,17 @@ public class GameUI : MonoBehaviour
 		}
 		switch (sniperScopeVal) {
 	case 0:
-			Camera.main.fieldOfView = OptionsManager.getInstnce.fov;
+			Camera.main.fieldOfView = OptionsManager.getInstance.fov;
 		    sniperScope.SetActive (false);
 			break;
 		case 1:
-			Camera.main.fieldOfView = OptionsManager.getInstnce.fov/sniper1Fov;
+			Camera.main.fieldOfView = OptionsManager.getInstance.fov/sniper1Fov;
 			// Only entering level 1 plays the blur; going from 1 to 2 keeps the scope without it.
 			StartCoroutine (SniperScopeAnimation ());
 			sniperScope.SetActive (true);
 			break;
 		case 2:
-			Camera.main.fieldOfView = OptionsManager.getInstnce.fov/sniper2Fov;
+			Camera.main.fieldOfView = OptionsManager.getInstance.fov/sniper2Fov;
 			sniperScope.SetActive (true);
 			break;
 		}
@@ -177,7 +177,7 @@ public class GameUI : MonoBehaviour
 	public void ResetSniperScope()
 	{
 		sniperScopeVal = 0;
-	    Camera.main.fieldOfView = OptionsManager.getInstnce.fov;
+	    Camera.main.fieldOfView = OptionsManager.getInstance.fov;
 		sniperScope.SetActive (false);
 
 	}

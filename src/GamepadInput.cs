@@ -55,37 +55,37 @@ public class GamepadInput : MonoBehaviour
     /// </summary>
     public bool FireButtonPressed()
     {
-        if (state.Buttons.A == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A)
+        if (state.Buttons.A == ButtonState.Pressed && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_A)
         {
             return true;
         }
-        if (state.Buttons.B == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B)
+        if (state.Buttons.B == ButtonState.Pressed && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_B)
         {
             return true;
         }
-        if (state.Buttons.X == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X)
+        if (state.Buttons.X == ButtonState.Pressed && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_X)
         {
             return true;
         }
-        if (state.Buttons.Y == ButtonState.Pressed && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y)
+        if (state.Buttons.Y == ButtonState.Pressed && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_Y)
         {
             return true;
         }
-        if (state.Triggers.Left > 0 && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger)
+        if (state.Triggers.Left > 0 && OptionsManager.getInstance.fireButton == GamepadFireButtons.Left_Trigger)
         {
             return true;
         }
-        if (state.Triggers.Right > 0 && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger)
+        if (state.Triggers.Right > 0 && OptionsManager.getInstance.fireButton == GamepadFireButtons.Right_Trigger)
         {
             return true;
         }
         if (state.Buttons.LeftShoulder == ButtonState.Pressed &&
-            OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper)
+            OptionsManager.getInstance.fireButton == GamepadFireButtons.Left_Bumper)
         {
             return true;
         }
         if (state.Buttons.RightShoulder == ButtonState.Pressed &&
-            OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper)
+            OptionsManager.getInstance.fireButton == GamepadFireButtons.Right_Bumper)
         {
             return true;
         }
@@ -97,35 +97,35 @@ public class GamepadInput : MonoBehaviour
     /// </summary>
     public bool FireButtonReleased()
     {
-        if (state.Buttons.A == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A)
+        if (state.Buttons.A == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_A)
         {
             return true;
         }
-        if (state.Buttons.B == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B)
+        if (state.Buttons.B == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_B)
         {
             return true;
         }
-        if (state.Buttons.X == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X)
+        if (state.Buttons.X == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_X)
         {
             return true;
         }
-        if (state.Buttons.Y == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y)
+        if (state.Buttons.Y == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_Y)
         { 
             return true; 
         }
-        if (state.Triggers.Left == 0 && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger)
+        if (state.Triggers.Left == 0 && OptionsManager.getInstance.fireButton == GamepadFireButtons.Left_Trigger)
         {
             return true;
         }
-        if (state.Triggers.Right == 0 && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger)
+        if (state.Triggers.Right == 0 && OptionsManager.getInstance.fireButton == GamepadFireButtons.Right_Trigger)
         {
             return true;
         }
-        if (state.Buttons.LeftShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper)
+        if (state.Buttons.LeftShoulder == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Left_Bumper)
         {
             return true;
         }
-        if (state.Buttons.RightShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper)
+        if (state.Buttons.RightShoulder == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Right_Bumper)
         {
             return true;
         }
@@ -139,28 +139,28 @@ public class GamepadInput : MonoBehaviour
     {
         if (state.Buttons.A == ButtonState.Pressed)
         {
-            if (prevState.Buttons.A == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_A)
+            if (prevState.Buttons.A == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_A)
             {
                 return true;
             } 
         }
         if (state.Buttons.B == ButtonState.Pressed)
         {
-            if (prevState.Buttons.B == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_B)
+            if (prevState.Buttons.B == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_B)
             {
                 return true;
             } 
         }
         if (state.Buttons.X == ButtonState.Pressed)
         {
-            if (prevState.Buttons.X == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_X)
+            if (prevState.Buttons.X == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_X)
             {
                 return true;
             }
         }
         if (state.Buttons.Y == ButtonState.Pressed)
         {
-            if (prevState.Buttons.Y == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Button_Y)
+            if (prevState.Buttons.Y == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Button_Y)
             {
                 return true;
 
@@ -168,7 +168,7 @@ public class GamepadInput : MonoBehaviour
         }
         if (state.Triggers.Left > 0)
         {
-            if (prevState.Triggers.Left == 0 && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Trigger)
+            if (prevState.Triggers.Left == 0 && OptionsManager.getInstance.fireButton == GamepadFireButtons.Left_Trigger)
             {
                 return true;
 
@@ -176,7 +176,7 @@ public class GamepadInput : MonoBehaviour
         }
         if (state.Triggers.Right > 0)
         {
-            if (prevState.Triggers.Right == 0 && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Trigger)
+            if (prevState.Triggers.Right == 0 && OptionsManager.getInstance.fireButton == GamepadFireButtons.Right_Trigger)
             {
                 return true;
 
@@ -184,7 +184,7 @@ public class GamepadInput : MonoBehaviour
         }
         if (state.Buttons.LeftShoulder == ButtonState.Pressed)
         {
-            if (prevState.Buttons.LeftShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Left_Bumper)
+            if (prevState.Buttons.LeftShoulder == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Left_Bumper)
             {
                 return true;
 
@@ -192,7 +192,7 @@ public class GamepadInput : MonoBehaviour
         }
         if (state.Buttons.RightShoulder == ButtonState.Pressed)
         {
-            if (prevState.Buttons.RightShoulder == ButtonState.Released && OptionsManager.getInstnce.fireButton == GamepadFireButtons.Right_Bumper)
+            if (prevState.Buttons.RightShoulder == ButtonState.Released && OptionsManager.getInstance.fireButton == GamepadFireButtons.Right_Bumper)
             {
                 return true;
 

@@ -57,27 +57,27 @@ public class LightningGun : MonoBehaviour
 			laser.gameObject.SetActive(false);
 		}
 	
-		if (Input.GetMouseButton(0) && !OptionsManager.getInstnce.gamepadActive)
+		if (Input.GetMouseButton(0) && !OptionsManager.getInstance.gamepadActive)
 		{         		
 			Beam();
-			if (OptionsManager.getInstnce.lightningGunSound)
+			if (OptionsManager.getInstance.lightningGunSound)
 			{
-				sound.volume = OptionsManager.getInstnce.soundVolume;
+				sound.volume = OptionsManager.getInstance.soundVolume;
 			}
 		}
-		else if (GamepadInput.getInstance.FireButtonPressed() && OptionsManager.getInstnce.gamepadActive)
+		else if (GamepadInput.getInstance.FireButtonPressed() && OptionsManager.getInstance.gamepadActive)
 		{
 			Beam ();
-			if (OptionsManager.getInstnce.lightningGunSound)
+			if (OptionsManager.getInstance.lightningGunSound)
 			{
-				sound.volume = OptionsManager.getInstnce.soundVolume;
+				sound.volume = OptionsManager.getInstance.soundVolume;
 			}
 		}
 		else
 		{             
 			sound.volume = 0;
 		}
-		if (OptionsManager.getInstnce.weaponVisibility)
+		if (OptionsManager.getInstance.weaponVisibility)
 		{
 			laser.transform.localPosition = new Vector3(3f, -2f, 12.79f);
 		} else {

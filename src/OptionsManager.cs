@@ -22,7 +22,7 @@ public class OptionsManager : MonoBehaviour {
 
 
 	private static OptionsManager _instance;
-	public static OptionsManager getInstnce { get { return _instance; } }
+	public static OptionsManager getInstance { get { return _instance; } }
 
 	// Конструктор
 	private OptionsManager () {}

@@ -92,40 +92,40 @@ public class OptionsWindow : MonoBehaviour {
 	/// after everything is filled.
 	/// </summary>
 	public void PrepareWindow() {
-		gameType = (Game)OptionsManager.getInstnce.currentGame;
-		crosshair = OptionsManager.getInstnce.crosshair;
+		gameType = (Game)OptionsManager.getInstance.currentGame;
+		crosshair = OptionsManager.getInstance.crosshair;
 
 		// Also shows the sensitivity stored for that game.
-		SetGame (OptionsManager.getInstnce.currentGame);
+		SetGame (OptionsManager.getInstance.currentGame);
 
-		soundSlider.value = OptionsManager.getInstnce.soundVolume;
-		musicSlider.value = OptionsManager.getInstnce.musicVolume;
-		SetCrosshair (OptionsManager.getInstnce.crosshair);
-		crosshairScaleSlider.value = OptionsManager.getInstnce.crosshairScale;
-		aspectSlider.value = OptionsManager.getInstnce.aspectRatio;
-		weaponToggle.isOn = OptionsManager.getInstnce.weaponVisibility;
-		destroyEffectToggle.isOn = OptionsManager.getInstnce.showDestroyEffect;
-		crosshairColorImage.color = new Color (OptionsManager.getInstnce.crosshairColor.r, OptionsManager.getInstnce.crosshairColor.g, OptionsManager.getInstnce.crosshairColor.b, OptionsManager.getInstnce.crosshairColor.a);
-		wallsColorImage.color = new Color (OptionsManager.getInstnce.wallsColor.r, OptionsManager.getInstnce.wallsColor.g, OptionsManager.getInstnce.wallsColor.b, OptionsManager.getInstnce.wallsColor.a);
-		wallsColor2Image.color = new Color (OptionsManager.getInstnce.linesColor.r, OptionsManager.getInstnce.linesColor.g, OptionsManager.getInstnce.linesColor.b, OptionsManager.getInstnce.linesColor.a);
-		targetsColorImage.color = new Color (OptionsManager.getInstnce.targetColor.r, OptionsManager.getInstnce.targetColor.g, OptionsManager.getInstnce.targetColor.b, OptionsManager.getInstnce.targetColor.a);
-		targetsColor2Image.color = new Color (OptionsManager.getInstnce.targetColor2.r, OptionsManager.getInstnce.targetColor2.g, OptionsManager.getInstnce.targetColor2.b, OptionsManager.getInstnce.targetColor2.a);
-		missColorImage.color = new Color (OptionsManager.getInstnce.missesColor.r, OptionsManager.getInstnce.missesColor.g, OptionsManager.getInstnce.missesColor.b, OptionsManager.getInstnce.missesColor.a);
+		soundSlider.value = OptionsManager.getInstance.soundVolume;
+		musicSlider.value = OptionsManager.getInstance.musicVolume;
+		SetCrosshair (OptionsManager.getInstance.crosshair);
+		crosshairScaleSlider.value = OptionsManager.getInstance.crosshairScale;
+		aspectSlider.value = OptionsManager.getInstance.aspectRatio;
+		weaponToggle.isOn = OptionsManager.getInstance.weaponVisibility;
+		destroyEffectToggle.isOn = OptionsManager.getInstance.showDestroyEffect;
+		crosshairColorImage.color = new Color (OptionsManager.getInstance.crosshairColor.r, OptionsManager.getInstance.crosshairColor.g, OptionsManager.getInstance.crosshairColor.b, OptionsManager.getInstance.crosshairColor.a);
+		wallsColorImage.color = new Color (OptionsManager.getInstance.wallsColor.r, OptionsManager.getInstance.wallsColor.g, OptionsManager.getInstance.wallsColor.b, OptionsManager.getInstance.wallsColor.a);
+		wallsColor2Image.color = new Color (OptionsManager.getInstance.linesColor.r, OptionsManager.getInstance.linesColor.g, OptionsManager.getInstance.linesColor.b, OptionsManager.getInstance.linesColor.a);
+		targetsColorImage.color = new Color (OptionsManager.getInstance.targetColor.r, OptionsManager.getInstance.targetColor.g, OptionsManager.getInstance.targetColor.b, OptionsManager.getInstance.targetColor.a);
+		targetsColor2Image.color = new Color (OptionsManager.getInstance.targetColor2.r, OptionsManager.getInstance.targetColor2.g, OptionsManager.getInstance.targetColor2.b, OptionsManager.getInstance.targetColor2.a);
+		missColorImage.color = new Color (OptionsManager.getInstance.missesColor.r, OptionsManager.getInstance.missesColor.g, OptionsManager.getInstance.missesColor.b, OptionsManager.getInstance.missesColor.a);
 
-		enableGamepad.isOn = OptionsManager.getInstnce.gamepadActive;
+		enableGamepad.isOn = OptionsManager.getInstance.gamepadActive;
 		// Gamepad sensitivity is shown 30 times its stored value, and SaveOptions divides by 30
 		// again. For example, a stored 0.5 shows as 15.
-		gamepadSensSlider.value = OptionsManager.getInstnce.gamepadSensitivity * 30;
-		gamepadSens.text = (OptionsManager.getInstnce.gamepadSensitivity * 30).ToString ();
-		gamepadFireButton.text = OptionsManager.getInstnce.fireButton;
-		lightningGunSound.isOn = OptionsManager.getInstnce.lightningGunSound;
-		modeToggle.isOn = OptionsManager.getInstnce.fullScreen;
-		verticalSync.isOn = OptionsManager.getInstnce.vertSync;
-		mouseInvertionX.isOn = OptionsManager.getInstnce.mouseInversionX;
-		mouseInvertionY.isOn = OptionsManager.getInstnce.mouseInversionY;
-		fovSlider.value = OptionsManager.getInstnce.fov;
-		fpsLimit.value = OptionsManager.getInstnce.fpsLimit;
-		qualitySlider.value = OptionsManager.getInstnce.quality;
+		gamepadSensSlider.value = OptionsManager.getInstance.gamepadSensitivity * 30;
+		gamepadSens.text = (OptionsManager.getInstance.gamepadSensitivity * 30).ToString ();
+		gamepadFireButton.text = OptionsManager.getInstance.fireButton;
+		lightningGunSound.isOn = OptionsManager.getInstance.lightningGunSound;
+		modeToggle.isOn = OptionsManager.getInstance.fullScreen;
+		verticalSync.isOn = OptionsManager.getInstance.vertSync;
+		mouseInvertionX.isOn = OptionsManager.getInstance.mouseInversionX;
+		mouseInvertionY.isOn = OptionsManager.getInstance.mouseInversionY;
+		fovSlider.value = OptionsManager.getInstance.fov;
+		fpsLimit.value = OptionsManager.getInstance.fpsLimit;
+		qualitySlider.value = OptionsManager.getInstance.quality;
 
 
 		// Input texts and captions are rebuilt here directly from the slider values.
@@ -137,7 +137,7 @@ public class OptionsWindow : MonoBehaviour {
 		// RefreshAspect sets the resolution slider's maximum to the last index of the chosen
 		// aspect's resolution set, so the stored index is set after it.
 		RefreshAspect ();
-		resolutionSlider.value = OptionsManager.getInstnce.resolutionIndex;
+		resolutionSlider.value = OptionsManager.getInstance.resolutionIndex;
 		RefreshResolution ();
 		RefreshMode ();
 		RefreshQuality ();
@@ -154,7 +154,7 @@ public class OptionsWindow : MonoBehaviour {
 	/// After OptionsManager resets, the controls are reloaded so they show the reset values.
 	/// </summary>
 	public void ResetOptions() {
-		OptionsManager.getInstnce.ResetOptions (false);
+		OptionsManager.getInstance.ResetOptions (false);
 		PrepareWindow ();
 	}
  
@@ -234,8 +234,8 @@ public class OptionsWindow : MonoBehaviour {
 			break;
 		}
 
-		OptionsManager.getInstnce.SetCurrentGame (newValue);
-		sensitivitySlider.value = OptionsManager.getInstnce.GetSensitivity (gameType);
+		OptionsManager.getInstance.SetCurrentGame (newValue);
+		sensitivitySlider.value = OptionsManager.getInstance.GetSensitivity (gameType);
 		RefreshSensitivity ();
 	}
 
@@ -366,7 +366,7 @@ public class OptionsWindow : MonoBehaviour {
 	/// Volume is applied as the slider moves, before any save.
 	/// </summary>
 	public void RefreshSound() {
-		OptionsManager.getInstnce.SetSoundVolume (soundSlider.value);
+		OptionsManager.getInstance.SetSoundVolume (soundSlider.value);
 		soundText.text = Math.Round (soundSlider.value, 2).ToString ();
 	}
 
@@ -386,7 +386,7 @@ public class OptionsWindow : MonoBehaviour {
 	}
 
 	public void RefreshMusic() {
-		OptionsManager.getInstnce.SetMusicVolume (musicSlider.value);
+		OptionsManager.getInstance.SetMusicVolume (musicSlider.value);
 		musicText.text = Math.Round (musicSlider.value, 2).ToString ();
 	}
 
@@ -487,38 +487,38 @@ public class OptionsWindow : MonoBehaviour {
 	/// colour.
 	/// </summary>
 	public void SaveOptions() {
-		OptionsManager.getInstnce.SetCrosshair (crosshair);
-		OptionsManager.getInstnce.SetCrosshairScale (crosshairScaleSlider.value);
-		OptionsManager.getInstnce.SetSoundVolume (soundSlider.value);
-		OptionsManager.getInstnce.SetMusicVolume (musicSlider.value);
+		OptionsManager.getInstance.SetCrosshair (crosshair);
+		OptionsManager.getInstance.SetCrosshairScale (crosshairScaleSlider.value);
+		OptionsManager.getInstance.SetSoundVolume (soundSlider.value);
+		OptionsManager.getInstance.SetMusicVolume (musicSlider.value);
 		// Saved under gameType, which is the game last chosen in SetGame or PrepareWindow.
-		OptionsManager.getInstnce.SetSensitivity (gameType, sensitivitySlider.value);
+		OptionsManager.getInstance.SetSensitivity (gameType, sensitivitySlider.value);
 		// Slider values are truncated to int. The aspect, resolution, quality, FOV and FPS values
 		// are stored as whole numbers.
-		OptionsManager.getInstnce.aspectRatio = (int)aspectSlider.value;
-		OptionsManager.getInstnce.resolutionIndex = (int)resolutionSlider.value;
-		OptionsManager.getInstnce.crosshairColor = new ColorRGBA (crosshairColorImage.color.r, crosshairColorImage.color.g, crosshairColorImage.color.b, crosshairColorImage.color.a);
-		OptionsManager.getInstnce.weaponVisibility = weaponToggle.isOn;
-		OptionsManager.getInstnce.showDestroyEffect = destroyEffectToggle.isOn;
-		OptionsManager.getInstnce.fullScreen = modeToggle.isOn;
-		OptionsManager.getInstnce.vertSync = verticalSync.isOn;
-		OptionsManager.getInstnce.fov = (int)fovSlider.value;
-		OptionsManager.getInstnce.mouseInversionX = mouseInvertionX.isOn;
-		OptionsManager.getInstnce.mouseInversionY = mouseInvertionY.isOn;
-		OptionsManager.getInstnce.fpsLimit = (int)fpsLimit.value;
-		OptionsManager.getInstnce.wallsColor = new ColorRGBA (wallsColorImage.color.r, wallsColorImage.color.g, wallsColorImage.color.b, wallsColorImage.color.a);
-		OptionsManager.getInstnce.linesColor = new ColorRGBA (wallsColor2Image.color.r, wallsColor2Image.color.g, wallsColor2Image.color.b, wallsColor2Image.color.a);
-		OptionsManager.getInstnce.targetColor = new ColorRGBA (targetsColorImage.color.r, targetsColorImage.color.g, targetsColorImage.color.b, targetsColorImage.color.a);
-		OptionsManager.getInstnce.targetColor2 = new ColorRGBA (targetsColor2Image.color.r, targetsColor2Image.color.g, targetsColor2Image.color.b, targetsColor2Image.color.a);
-		OptionsManager.getInstnce.missesColor = new ColorRGBA (missColorImage.color.r, missColorImage.color.g, missColorImage.color.b, missColorImage.color.a);
-		OptionsManager.getInstnce.gamepadActive = enableGamepad.isOn;
+		OptionsManager.getInstance.aspectRatio = (int)aspectSlider.value;
+		OptionsManager.getInstance.resolutionIndex = (int)resolutionSlider.value;
+		OptionsManager.getInstance.crosshairColor = new ColorRGBA (crosshairColorImage.color.r, crosshairColorImage.color.g, crosshairColorImage.color.b, crosshairColorImage.color.a);
+		OptionsManager.getInstance.weaponVisibility = weaponToggle.isOn;
+		OptionsManager.getInstance.showDestroyEffect = destroyEffectToggle.isOn;
+		OptionsManager.getInstance.fullScreen = modeToggle.isOn;
+		OptionsManager.getInstance.vertSync = verticalSync.isOn;
+		OptionsManager.getInstance.fov = (int)fovSlider.value;
+		OptionsManager.getInstance.mouseInversionX = mouseInvertionX.isOn;
+		OptionsManager.getInstance.mouseInversionY = mouseInvertionY.isOn;
+		OptionsManager.getInstance.fpsLimit = (int)fpsLimit.value;
+		OptionsManager.getInstance.wallsColor = new ColorRGBA (wallsColorImage.color.r, wallsColorImage.color.g, wallsColorImage.color.b, wallsColorImage.color.a);
+		OptionsManager.getInstance.linesColor = new ColorRGBA (wallsColor2Image.color.r, wallsColor2Image.color.g, wallsColor2Image.color.b, wallsColor2Image.color.a);
+		OptionsManager.getInstance.targetColor = new ColorRGBA (targetsColorImage.color.r, targetsColorImage.color.g, targetsColorImage.color.b, targetsColorImage.color.a);
+		OptionsManager.getInstance.targetColor2 = new ColorRGBA (targetsColor2Image.color.r, targetsColor2Image.color.g, targetsColor2Image.color.b, targetsColor2Image.color.a);
+		OptionsManager.getInstance.missesColor = new ColorRGBA (missColorImage.color.r, missColorImage.color.g, missColorImage.color.b, missColorImage.color.a);
+		OptionsManager.getInstance.gamepadActive = enableGamepad.isOn;
 		// Reverses the ×30 display scaling from PrepareWindow. For example, 15 is stored as 0.5.
-		OptionsManager.getInstnce.gamepadSensitivity = gamepadSensSlider.value / 30;
-		OptionsManager.getInstnce.fireButton = gamepadFireButton.text;
-		OptionsManager.getInstnce.lightningGunSound = lightningGunSound.isOn;
-		OptionsManager.getInstnce.quality = (int)qualitySlider.value;
+		OptionsManager.getInstance.gamepadSensitivity = gamepadSensSlider.value / 30;
+		OptionsManager.getInstance.fireButton = gamepadFireButton.text;
+		OptionsManager.getInstance.lightningGunSound = lightningGunSound.isOn;
+		OptionsManager.getInstance.quality = (int)qualitySlider.value;
 
-		OptionsManager.getInstnce.SaveCFG ();
+		OptionsManager.getInstance.SaveCFG ();
 
 		GameManager.getInstance.gameUI.RefreshCrosshair ();
 	}

@@ -65,7 +65,7 @@ public class PentaKillMode : MonoBehaviour, IMode {
 
 		if (!GameManager.getInstance.Pause) {
 			if (Input.GetMouseButtonDown(0) ||
-				(OptionsManager.getInstnce.gamepadActive && GamepadInput.getInstance.FireButtonDown())) {
+				(OptionsManager.getInstance.gamepadActive && GamepadInput.getInstance.FireButtonDown())) {
 
 				// Each unpaused shot costs one. At zero, a new wave is queued after restartDelay,
 				// unless one is already queued or launching, and the gun is disabled until the next
@@ -88,7 +88,7 @@ public class PentaKillMode : MonoBehaviour, IMode {
 		// This check sits outside the pause guard, so a click with no shots plays the empty sound
 		// even while paused.
 		if (Input.GetMouseButtonDown(0) ||
-			(OptionsManager.getInstnce.gamepadActive && GamepadInput.getInstance.FireButtonDown())) {
+			(OptionsManager.getInstance.gamepadActive && GamepadInput.getInstance.FireButtonDown())) {
 			if (shots <= 0) {
 				AudioControl.getInstance.PlaySound("empty_click");
 			}

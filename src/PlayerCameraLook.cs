@@ -22,7 +22,7 @@ public class PlayerCameraLook : MonoBehaviour
         mouseLook.Init (transform, playerCamera.transform);
 
 		// Установка режима FoV
-		Camera.main.fieldOfView = OptionsManager.getInstnce.fov;
+		Camera.main.fieldOfView = OptionsManager.getInstance.fov;
     }
 
 	
@@ -47,27 +47,27 @@ public class PlayerCameraLook : MonoBehaviour
 
 
 		// Инверторы мыши
-		if (OptionsManager.getInstnce.mouseInversionX)
+		if (OptionsManager.getInstance.mouseInversionX)
 			xInverse = -1f;
 		else
 			xInverse = 1f;
 
-		if (OptionsManager.getInstnce.mouseInversionY)
+		if (OptionsManager.getInstance.mouseInversionY)
 			yInverse = -1f;
 		else
 			yInverse = 1f;
 
 
 		// Установка чувствительности поворота
-		if (!OptionsManager.getInstnce.gamepadActive) {
+		if (!OptionsManager.getInstance.gamepadActive) {
 			// Sensitivity scales with camera FOV over the fov option, so 30 against 60 halves it.
 			// Inversion multiplies by -1. It takes effect from the next LookRotation.
-			mouseLook.SetSensitivity (OptionsManager.getInstnce.GetSensitivity () * (Camera.main.fieldOfView / OptionsManager.getInstnce.fov) * xInverse,
-				OptionsManager.getInstnce.GetSensitivity () * (Camera.main.fieldOfView / OptionsManager.getInstnce.fov) * yInverse, false);
+			mouseLook.SetSensitivity (OptionsManager.getInstance.GetSensitivity () * (Camera.main.fieldOfView / OptionsManager.getInstance.fov) * xInverse,
+				OptionsManager.getInstance.GetSensitivity () * (Camera.main.fieldOfView / OptionsManager.getInstance.fov) * yInverse, false);
 		} else {
 			// The gamepad path uses gamepadSensitivity without the per-game factor.
-			mouseLook.SetSensitivity (OptionsManager.getInstnce.gamepadSensitivity * (Camera.main.fieldOfView / OptionsManager.getInstnce.fov) * xInverse,
-				OptionsManager.getInstnce.gamepadSensitivity * (Camera.main.fieldOfView / OptionsManager.getInstnce.fov) * yInverse, true);
+			mouseLook.SetSensitivity (OptionsManager.getInstance.gamepadSensitivity * (Camera.main.fieldOfView / OptionsManager.getInstance.fov) * xInverse,
+				OptionsManager.getInstance.gamepadSensitivity * (Camera.main.fieldOfView / OptionsManager.getInstance.fov) * yInverse, true);
 		}
 		
     }

@@ -34,9 +34,9 @@ public class UsualGun : MonoBehaviour {
 
 		// Mouse fires only while the gamepad is off, and the gamepad fire button fires only while
 		// it is on.
-		if (Input.GetMouseButtonDown(0) && Time.time > fireTimer && !OptionsManager.getInstnce.gamepadActive) {
+		if (Input.GetMouseButtonDown(0) && Time.time > fireTimer && !OptionsManager.getInstance.gamepadActive) {
 			Fire ();
-		} else if (GamepadInput.getInstance.FireButtonDown () && Time.time > fireTimer && OptionsManager.getInstnce.gamepadActive) {
+		} else if (GamepadInput.getInstance.FireButtonDown () && Time.time > fireTimer && OptionsManager.getInstance.gamepadActive) {
 			Fire ();
 		}
 

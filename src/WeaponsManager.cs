@@ -77,7 +77,7 @@ public class WeaponsManager : MonoBehaviour
 	public void SetVisibility()
 	{
 		foreach (MeshRenderer model in GetComponentsInChildren<MeshRenderer>(true))
-			model.enabled = OptionsManager.getInstnce.weaponVisibility;
+			model.enabled = OptionsManager.getInstance.weaponVisibility;
 	}
 
 	void Update()

@@ -8,7 +8,7 @@ public class LaunchTests
 	public void FirstLaunchSavesDefaultsPlaysTheThemeAndShowsTheMenu_SecondReadsTheFile()
 	{
 		Play.Fresh();
-		OptionsManager options = OptionsManager.getInstnce;
+		OptionsManager options = OptionsManager.getInstance;
 		Assert.True(File.Exists(Play.Saves + "/options.dat"));
 		Assert.Equal(60, options.fov);
 		Assert.Equal(0, options.crosshair);
@@ -23,9 +23,9 @@ public class LaunchTests
 		options.SetCrosshair(3);
 		options.SaveCFG();
 		Host.Launch();
-		Assert.NotSame(options, OptionsManager.getInstnce);
-		Assert.Equal(3, OptionsManager.getInstnce.crosshair);
-		Assert.Equal(60, OptionsManager.getInstnce.fov);
+		Assert.NotSame(options, OptionsManager.getInstance);
+		Assert.Equal(3, OptionsManager.getInstance.crosshair);
+		Assert.Equal(60, OptionsManager.getInstance.fov);
 		Assert.Equal(2, File.ReadAllLines(Application.dataPath + "/options.cfg").Length);
 	}
 }

@@ -6,7 +6,7 @@ using Xunit;
 
 public class OptionsTests
 {
-	static OptionsManager options { get { return OptionsManager.getInstnce; } }
+	static OptionsManager options { get { return OptionsManager.getInstance; } }
 
 	static float Value(string slider) { return Play.Get<Slider>(slider).value; }
 
