@@ -83,7 +83,7 @@ public class GameManager:MonoBehaviour
 		private set;
 	}
 	
-	public GameObject CurentModeController
+	public GameObject CurrentModeController
 	{
 		get
 		{
@@ -91,7 +91,7 @@ public class GameManager:MonoBehaviour
 			// object as null, so after a scene change the next read searches the new scene.
 			if (currentModeController == null)
 			{
-				currentModeController = currentModeController = GameObject.FindGameObjectWithTag("ModeController");
+				currentModeController = GameObject.FindGameObjectWithTag("ModeController");
 			}
 			return currentModeController;
 		}
@@ -227,13 +227,13 @@ public class GameManager:MonoBehaviour
 		ResetUIAndParams();
 		StopCoroutine(BeforeGameTimer());	
 		StartCoroutine(BeforeGameTimer ());
-		CurentModeController.SendMessage("StopMode");
+		CurrentModeController.SendMessage("StopMode");
 	}
 
 	public void StopMode()
 	{
 		gameStarted = false;
-		CurentModeController.SendMessage("StopMode");
+		CurrentModeController.SendMessage("StopMode");
 		resultWindow.ShowWindow();
 	}
 	
@@ -302,7 +302,7 @@ public class GameManager:MonoBehaviour
 		
 		gameUI.MessageSetActiveTo(false);
 		StartCoroutine (Game ());
-		CurentModeController.SendMessage("StartMode");
+		CurrentModeController.SendMessage("StartMode");
 		AudioControl.getInstance.PlaySound("start_game");
 	}
 
