@@ -136,7 +136,7 @@ public class ClassicTrainingMode : MonoBehaviour, IMode {
 			// The raycast stops at the first collider, so only shots that reach the backdrop leave
 			// a mark. Each mark is destroyed after 4 seconds.
 			if (hit.transform == center) {
-				var miss = (GameObject)Instantiate(missPrefab);
+				var miss = Instantiate(missPrefab);
 				miss.SetActive(true);
 				miss.transform.position = hit.point;
 

@@ -112,7 +112,7 @@ public class FastAimMode : MonoBehaviour {
 		var ray = Camera.main.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2));
 		if (Physics.Raycast(ray, out hit, 100f)) {
 			if (hit.transform == centerPoint) {
-				var miss = (GameObject)Instantiate(missPrefab);
+				var miss = Instantiate(missPrefab);
 				miss.SetActive(true);
 				miss.transform.position = hit.point;
 

@@ -255,7 +255,7 @@ public class GameManager:MonoBehaviour
 	{
 		if (OptionsManager.getInstance.showDestroyEffect)
 		{
-			GameObject obj = Instantiate (destroyedTargetPrefab, target.position, target.rotation)as GameObject;
+			GameObject obj = Instantiate (destroyedTargetPrefab, target.position, target.rotation);
 			Destroy (obj, 5);
 		}
 		AudioControl.getInstance.PlaySound("target_destroy");
@@ -266,7 +266,7 @@ public class GameManager:MonoBehaviour
 		
 		if (OptionsManager.getInstance.showDestroyEffect)
 		{
-			GameObject obj = Instantiate (hittedTargetPrefab, target.position, target.rotation)as GameObject;
+			GameObject obj = Instantiate (hittedTargetPrefab, target.position, target.rotation);
 			Destroy (obj, 5);
 		}
 		AudioControl.getInstance.PlaySound("metall_hit");

@@ -29,13 +29,13 @@ namespace UnityEngine
 		public override string ToString() { return name; }
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Clone(original); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
 		{
 			Object copy = Engine.Clone(original);
 			Transform t = copy is GameObject g ? g.transform : ((Component)copy).transform;
 			t.position = position;
 			t.rotation = rotation;
-			return copy;
+			return (T)copy;
 		}
 		public static void Destroy(Object obj, float t = 0f) { Engine.destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + t)); }
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
