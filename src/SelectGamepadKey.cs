@@ -39,8 +39,7 @@ public class SelectGamepadKey : MonoBehaviour {
 	/// </summary>
 	void Update () {
 		if (GamepadInput.getInstance.state.Buttons.A == ButtonState.Pressed) {
-			// Same text as GamepadFireButtons.Button_A.
-			fireButtonText.text = "Button A";
+			fireButtonText.text = GamepadFireButtons.Button_A;
 			enabled = false;
 		} else if (GamepadInput.getInstance.state.Buttons.B == ButtonState.Pressed) {
 			fireButtonText.text = GamepadFireButtons.Button_B;
