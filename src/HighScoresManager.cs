@@ -97,13 +97,13 @@ public class HighScoresManager : MonoBehaviour
 
 	private void LoadScores()
 	{
-		string _scores = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "/My Games/Aim Hero/highscores.dat";
-		if (File.Exists (_scores))
+		string path = Environment.GetFolderPath(Environment.SpecialFolder.CommonDocuments) + "/My Games/Aim Hero/highscores.dat";
+		if (File.Exists (path))
 		{
 			HighScoresData data = null;
 			try
 			{
-				data = JsonUtility.FromJson<HighScoresData>(File.ReadAllText(_scores));
+				data = JsonUtility.FromJson<HighScoresData>(File.ReadAllText(path));
 			}
 			catch (ArgumentException)
 			{

@@ -595,11 +595,11 @@ public class ModeSelectWindow : MonoBehaviour, IPointerDownHandler
 
 	public void SetParamInput(int index)
     {
-        float temp = customParUI[index].slider.minValue;
-        // On a parse failure TryParse writes 0 to temp, and the slider clamps it into its range,
+        float value;
+        // On a parse failure TryParse writes 0 to value, and the slider clamps it into its range,
         // e.g. 15 on the time row.
-        float.TryParse(customParUI[index].inputField.text, out temp);
-        customParUI[index].slider.value = temp;
+        float.TryParse(customParUI[index].inputField.text, out value);
+        customParUI[index].slider.value = value;
         if (GameManager.getInstance.difficulty == 3 && customParUI[index].slider.interactable)
         {
 			GameManager.getInstance.customParams[index] = customParUI[index].slider.value;

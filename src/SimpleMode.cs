@@ -57,17 +57,17 @@ public class SimpleMode : MonoBehaviour, IMode {
 	}
 
 	int GetRandomTarget() {
-		var ar = new List<int>(new int[targets.Length]); int rand = 0;
+		var indices = new List<int>(new int[targets.Length]);
 
-		for (int i = 0; i < ar.Count; i++) {
-			ar[i] = i;
+		for (int i = 0; i < indices.Count; i++) {
+			indices[i] = i;
 		}
 
-		// ar holds indices, so this drops the previous index and the same target never comes twice
-		// in a row. This needs at least two targets, or ar ends up empty.
-		ar.Remove(prevTarget);
+		// This drops the previous index, so the same target never comes twice in a row. This needs
+		// at least two targets, or indices ends up empty.
+		indices.Remove(prevTarget);
 
-		rand = ar[Random.Range(0, ar.Count)];
+		int rand = indices[Random.Range(0, indices.Count)];
 		prevTarget = rand;
 
 		return rand;

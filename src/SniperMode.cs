@@ -54,10 +54,8 @@ public class SniperMode : MonoBehaviour, IMode {
 	void Timer() {
 		if (readyForNext) {
 			if (timer < Time.time) {
-				int rand;
-
 				// Any target may be chosen, including the previous one.
-				rand = Random.Range(0, targets.Length);
+				int rand = Random.Range(0, targets.Length);
 				targets[rand].ActivateRandom();
 
 				readyForNext = false;
