@@ -21,7 +21,7 @@ public class FastAimMode : MonoBehaviour {
 
 		if (GameManager.getInstance.difficulty != 3) {
 			player.transform.position = new Vector3(-10 + 4 * GameManager.getInstance.difficulty, 4.061f, -0.337f);
-		} else if (GameManager.getInstance.difficulty == 3) {
+		} else {
 			player.transform.position = new Vector3(-10 + GameManager.getInstance.customParams[1], 4.061f, -0.337f);
 		}
 	}

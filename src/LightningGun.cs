@@ -20,7 +20,6 @@ public class LightningGun : MonoBehaviour
 
 	public void Deactivate(bool val)
 	{
-		points = 1;
 		enabled = val;
 		laser.gameObject.SetActive(false);
 		onTargetTimer = 0;

@@ -240,8 +240,6 @@ public class OptionsWindow : MonoBehaviour {
 	}
 
 	public void SetCrosshair(int value) {
-		crosshair = value;
-
 		// An index outside the sprite list falls back to 0, so the lookup below never goes out of
 		// range.
 		if (value >= crosshairSprites.Count || value < 0) {
